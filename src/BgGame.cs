@@ -17,7 +17,7 @@ public class BgGame : MonoBehaviour {
 		Debug.Log("BG: "+renderer.bounds.size.x + "x" + renderer.bounds.size.y);
 		Debug.Log("BG P: "+pointA.x + "x" + pointA.y);
 		Debug.Log("BG P1: "+pointB.x + "x" + pointB.y);
-		Debug.Log("BG S: " + (scale.x + scale.x*5/100) + "x" + (scale.y + scale.y*5/100));
+		Debug.Log("BG S: " + (scale.x + scale.x*15/100) + "x" + (scale.y + scale.y*15/100));
 	}
 	
 	// Update is called once per frame
