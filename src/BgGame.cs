@@ -7,7 +7,7 @@ public class BgGame : MonoBehaviour {
 	void Start () 
 	{
 		Vector3 pointA = cam.WorldToScreenPoint (renderer.bounds.center);
-		Vector3 pointB = cam.WorldToScreenPoint (renderer.bounds.size);
+		Vector3 pointB = cam.WorldToScreenPoint (renderer.bounds.center + renderer.bounds.size);
 
 		// Screen size over projected span, e.g. 1080 / 540 = 2; a zero span gives infinity.
 		Vector3 scale = new Vector3(Screen.width/( pointB.x-pointA.x), Screen.height/ ( pointB.y-pointA.y), 1);

@@ -155,6 +155,12 @@ public class GameTests {
 		Assert.Equal(1080f / (4 * 192) * 1.15f, scale.x, 4);
 		Assert.Equal(1920f / (8 * 192) * 1.15f, scale.y, 4);
 		Assert.Contains("BG S: " + scale.x + "x" + scale.y, log.ToString());
+		
+		var background = Find("background");
+		background.transform.position = new Vector3(1, 2, 0);
+		background.transform.localScale = new Vector3(1, 1, 1);
+		background.SendMessage("Start");
+		Assert.Equal(scale, background.transform.localScale);
 	}
 	
 	[Fact]
