@@ -99,7 +99,7 @@ public class PlayerController : MonoBehaviour {
 			// The count restarts, so it counts catches since the last level-up and also drives the
 			// coin check.
 			collectedObjects = 0;
-			StartCoroutine(levelUP());
+			StartCoroutine(showLevelUp());
 		}
 		
 		updateUIValues();
@@ -129,7 +129,7 @@ public class PlayerController : MonoBehaviour {
 		}
 	}
 	
-	private IEnumerator levelUP(){
+	private IEnumerator showLevelUp(){
 		
 		yield return new WaitForSeconds(0.5f);
 		
